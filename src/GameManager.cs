@@ -22,6 +22,8 @@ public class GameManager : MonoBehaviour {
 
 	void Start ()
     {
+        CheckForControlSetting();
+        CheckForRateUs();
 	}
 	
 	void Update ()
@@ -42,7 +44,11 @@ public class GameManager : MonoBehaviour {
 
     void CheckForControlSetting()
     {
-
+        // Until a steering type is saved, the in-game settings menu asks for one.
+        if(PlayerPrefs.GetInt("SteeringType", 0) == 0)
+        {
+            Instantiate(Resources.Load("Menu/SettingMenuGamePlay"));
+        }
     }
 
     void CheckForRateUs()

@@ -44,7 +44,7 @@ public class HudMenuListener : MonoBehaviour
 
     void PauseGame()
     {
-        
+       Constants.isGamePause = true;
        Instantiate(Resources.Load("Menu/PauseMenu"));
     }
 

@@ -9,6 +9,8 @@ public class SoundManager : MonoBehaviour
 	public AudioSource bellAudio;
 	public AudioSource blastAudio;
 	public AudioSource WinningAudio;
+	public AudioSource humanHitAudio;
+	public AudioSource sirenAudio;
 
 	void Start()
 	{
@@ -56,6 +58,21 @@ public class SoundManager : MonoBehaviour
 	private void PlayBlastAudio()
 	{
 		blastAudio.Play ();
+	}
+
+	private void PlayHumanHitAudio()
+	{
+		humanHitAudio.Play ();
+	}
+
+	private void PlaySirenSound()
+	{
+		sirenAudio.Play ();
+	}
+
+	private void StopSirenSound()
+	{
+		sirenAudio.Stop ();
 	}
 
 }

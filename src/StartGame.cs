@@ -4,8 +4,8 @@ public class StartGame : MonoBehaviour
 {
 	void Awake()
 	{
-		// MusicStatus 1 mutes all audio at startup.
-		if(PlayerPrefs.GetInt ("MusicStatus", 0) == 1)
+		// SoundStatus 1 (sound off in the settings) pauses all audio at startup.
+		if(PlayerPrefs.GetInt ("SoundStatus", 0) == 1)
 		{
 			AudioListener.pause = true;
 		}

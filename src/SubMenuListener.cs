@@ -206,9 +206,9 @@ public class SubMenuListener : MonoBehaviour {
 		
 		Time.timeScale = 1;
 				   
-		// Audio is unpaused only when the music setting is 0; otherwise it stays paused after the
-		// menu closes.
-		if(PlayerPrefs.GetInt("MusicStatus") == 0){
+		// Audio is unpaused only when the sound setting is 0 (on); otherwise it stays paused after
+		// the menu closes.
+		if(PlayerPrefs.GetInt("SoundStatus") == 0){
 			
 			AudioListener.pause = false;
 		}	
