@@ -34,6 +34,8 @@ public class SoundManager : MonoBehaviour
 	{
 		if (!Constants.isGameOver && !Constants.isGamePause && !Constants.isMissionComplete) 
 		{
+			// Plays the engine sound again once a pause is over.
+			if (!trainEngine.isPlaying) trainEngine.Play ();
 			// Pitch grows with speed, 1 at rest and capped at 1.4 from speed 20; for example speed
 			// 10 gives 1.2.
 			trainEngine.pitch = Mathf.Clamp(1f + TrainController.trainVelocity / 50f, 1f, 1.4f);

@@ -23,6 +23,7 @@ public class HudTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Assert.False(AudioListener.pause);
         Assert.NotNull(Tagged("HudMenu"));
+        Assert.EndsWith("Play TrainEngine", Output.TrimEnd());
 
         // With the sound set off, closing a menu leaves audio paused.
         PlayerPrefs.SetInt("SoundStatus", 1);
