@@ -135,7 +135,7 @@ public class MyCarControl : MonoBehaviour
 					}
 					else
 					{
-						SopOnStation ();
+						StopOnStation ();
 						// Four seconds of station camera before control returns.
 						Invoke ("StartPlayerAgain", 4f);
 					}
@@ -166,7 +166,7 @@ public class MyCarControl : MonoBehaviour
 		GameObject.FindGameObjectWithTag ("GameManager").SendMessage ("HideEveryThing");
 	}
 
-	private void SopOnStation()
+	private void StopOnStation()
 	{
 		GameObject.FindGameObjectWithTag ("MainCamera").SendMessage ("ActivateStationCamera");
 		GameObject.FindGameObjectWithTag ("GameManager").SendMessage ("HideEveryThing");

@@ -8,7 +8,7 @@ public class Siren : MonoBehaviour
 	public GameObject[] redLights; 
 	public GameObject[] blueLights;
 
-	private int lightLenght;
+	private int lightLength;
 	private float animatedTime;
 	private bool lightStatus;
 	private int i;
@@ -18,7 +18,7 @@ public class Siren : MonoBehaviour
 		animatedTime =  Time.timeSinceLevelLoad + 0.2f;
 		// blueLights must be at least as long as redLights, since both are indexed up to this
 		// count.
-		lightLenght = redLights.Length;
+		lightLength = redLights.Length;
 		lightStatus = false;
 	}
 
@@ -26,7 +26,7 @@ public class Siren : MonoBehaviour
 	{
 		if(Time.timeSinceLevelLoad > animatedTime)
 		{
-			for(i=0; i<lightLenght; i++)
+			for(i=0; i<lightLength; i++)
 			{
 				if(lightStatus)
 				{
