@@ -18,17 +18,17 @@ public class DrawLineToNext : MonoBehaviour {
 			int index = gameObjectStr.LastIndexOf("_");
 			// Names must end in "_number", e.g. "Waypoint_7" links to "Waypoint_7"'s sibling
 			// "Waypoint_8"; a name without "_" makes index -1 and Substring throws.
-			string subTail = gameObjectStr.Substring(0, index);
-			string headSub = gameObjectStr.Substring(index+1);
+			string baseName = gameObjectStr.Substring(0, index);
+			string numberStr = gameObjectStr.Substring(index+1);
 			
-			int index2;
+			int number;
 			
 			
-			if(int.TryParse(headSub, out index2)){
+			if(int.TryParse(numberStr, out number)){
 			
-				index2++;
+				number++;
 			
-				string nextGameObjStr = subTail+"_"+index2.ToString();
+				string nextGameObjStr = baseName+"_"+number.ToString();
 			
 				//use the next gameObject name to display the correct path
 				Transform tNext = gameObject.transform.parent.FindChild(nextGameObjStr);
