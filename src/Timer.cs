@@ -35,8 +35,7 @@ public class Timer : MonoBehaviour {
 			if(GameStartTime < 1){
 				
 				GameObject.FindGameObjectWithTag("Player").gameObject.SendMessage("GameOver");
-				string countDownTime = string.Format("{0:00}:{1:00}:{2:00}", 0, 0, 0);
-				timerLabel.GetComponent<UILabel>().text = countDownTime;
+				timerLabel.text = string.Format("{0:00}:{1:00}:{2:00}", 0, 0, 0);
 				
 				Constants.gameOverReason	=	1;
 				isTimeUp = true;
