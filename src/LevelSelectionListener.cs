@@ -33,8 +33,8 @@ public class LevelSelectionListener : MonoBehaviour
         switch (gameObject.name)
         {
             case "1":
-                // Adding 2 means levels 1 and 2 are always open, and level 3 needs UnlockedLevels
-                // of at least 2.
+                // Adding 2 keeps level 1 always open; level 2 needs UnlockedLevels of at least 1,
+                // and level 3 at least 2.
                 if(PlayerPrefs.GetInt("UnlockedLevels", 0)+2 > 1)
                 {
                     PlayerPrefs.SetInt("CurrentLevel",1);
