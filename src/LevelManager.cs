@@ -23,7 +23,6 @@ public class LevelManager : MonoBehaviour
             lockArray[i].transform.GetChild(0).gameObject.SetActive(false);
             lockArray[i].transform.GetChild(1).gameObject.SetActive(true);
 
-#region content StarsActivation
             if(Constants.starsPerLevel[i] > 0)
             {
                 // Children 5, 6 and 7 are the first, second and third star icons, lit for 1, 2 or
@@ -38,7 +37,6 @@ public class LevelManager : MonoBehaviour
             {
                 lockArray[i].transform.GetChild(7).gameObject.SetActive(true);
             }
-#endregion
           }
     }
 	
